@@ -1,0 +1,6 @@
+namespace PelroTia.Models
+{
+    public class UninstallReason
+    {
+    }
+}
