@@ -30,7 +30,7 @@ namespace PelroTia.Tests
             Directory.CreateDirectory(Path.Combine(folder, "logs"));
             File.WriteAllText(Path.Combine(folder, "settings.json"), "{}");
             File.WriteAllText(Path.Combine(folder, "logs", "app.log"), "log");
-            var messages = new ListProgress();
+            ListProgress messages = new ListProgress();
 
             await Uninstaller.UninstallAsync(messages);
 
@@ -51,10 +51,7 @@ namespace PelroTia.Tests
 
             public void Report(string value)
             {
-                lock (Items)
-                {
-                    Items.Add(value);
-                }
+                Items.Add(value);
             }
         }
     }
