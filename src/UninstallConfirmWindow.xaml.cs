@@ -115,6 +115,7 @@ namespace PelroTia
             _spinnerStoryboard?.Stop(this);
             progressText.Text = "Uninstall failed.";
             await Task.Delay(1000);
+            MessageBox.Show(message, "Uninstall", MessageBoxButton.OK, MessageBoxImage.Error);
             Application.Current.Shutdown();
         }
 
