@@ -45,8 +45,7 @@ namespace PelroTia
         {
             try
             {
-                bool canDelete = CanDelete();
-                deleteButton.IsEnabled = canDelete;
+                deleteButton.IsEnabled = CanDelete();
             }
             catch (Exception)
             {
